@@ -62,12 +62,10 @@ namespace UnityEngine
                 Send(behaviour, "Start");
             }
             Step();
-            foreach (var behaviour in Behaviours().Where(b => b.started))
+            // Live is asked at each call, so an object hidden earlier in the frame is skipped.
+            foreach (var behaviour in Behaviours().Where(b => b.started && Live(b)))
             {
-                if (Live(behaviour))
-                {
-                    Send(behaviour, "Update");
-                }
+                Send(behaviour, "Update");
             }
             foreach (var obj in doomed.ToList())
             {
