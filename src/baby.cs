@@ -350,7 +350,7 @@ public class Baby : MonoBehaviour
             if(food < 75f && stomach_sig.isPlaying == false)
             {
                 stomach_sig.Play();
-            }else{
+            }else if(food >= 75f){
                 stomach_sig.Stop();
             }
             

@@ -29,7 +29,7 @@ public class EnemyController : MonoBehaviour
         if(spawn_timer == 0f)
         {
             spawn_timer = Random.Range(0.85f,max_spawn_time);
-            random_num = (int)Random.Range(0f,3f);
+            random_num = Random.Range(0,3);
         }
 
         spawn_decrease_timer += Time.deltaTime;

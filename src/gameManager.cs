@@ -92,7 +92,7 @@ public class GameManager : MonoBehaviour
                 {
                      Debug.Log("Game over music");
 
-                     if((bool)music_source.GetComponent<AudioSource>() == false)
+                     if(music_source.GetComponent<AudioSource>().isPlaying == false)
                      {
                          music_source.GetComponent<AudioSource>().Play();
                      }
@@ -113,7 +113,7 @@ public class GameManager : MonoBehaviour
                   music_source.GetComponent<AudioSource>().Play();
                }else if(baby.return_is_dead() == true || turret.return_game_over() == true)
                {
-                  if((bool)music_source.GetComponent<AudioSource>() == false)
+                  if(music_source.GetComponent<AudioSource>().isPlaying == false)
                     {
                          music_source.GetComponent<AudioSource>().Play();
                     }

@@ -166,6 +166,9 @@ public class GameTests
         Play("click Play", "wait 2.5");
         Assert.True(Baby.hunger_value() < 100f && Baby.thirst_value() < 100f && Baby.hygiene_value() == 100f);
         Assert.Equal("baby happy", Baby.baby_head.sprite.name);
+        Baby.change_hunger(-30f);
+        Play("wait 0", "wait 0");
+        Assert.True(Sound("Stomach Growl").isPlaying);
         Baby.change_hygiene(-100f);
         Play("wait 0");
         Assert.Equal("baby dead", Baby.baby_head.sprite.name);
