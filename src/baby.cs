@@ -51,14 +51,14 @@ public class Baby : MonoBehaviour
         {
             uiChanges();
 
-            // For the first 6 seconds the stats start draining one by one through stattered_start.
+            // For the first 6 seconds the stats start draining one by one through staggered_start.
             // After that, all three drain every frame.
             if (start_timer >= 6f)
             {
                 deductions();
             }else
             {
-               stattered_start();
+               staggered_start();
                start_timer += Time.deltaTime;
             }
 
@@ -170,7 +170,7 @@ public class Baby : MonoBehaviour
     /// Staggered start: food drains once start_timer is above 0 (from the second frame), water
     /// after 2 seconds, and hygiene after 4.
     /// </summary>
-    void stattered_start()
+    void staggered_start()
     {
          if(start_timer > 0f)
          {
