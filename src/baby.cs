@@ -376,21 +376,21 @@ public class Baby : MonoBehaviour
     {
            if(food > 100f || water > 100f)
            {
-                var FvalueP = food - 100f;
-                var WvalueP = water - 100f;
-                var heightd = 13.55953f;
-                var width_decrease = heightd/100f;
-                var heightp = 12.06357f;
-                var height_decrease = heightp/100f;
+                var food_over = food - 100f;
+                var water_over = water - 100f;
+                var base_width = 13.55953f;
+                var width_step = base_width/100f;
+                var base_height = 12.06357f;
+                var height_step = base_height/100f;
 
-                   if(FvalueP > 0f || WvalueP > 0f)
+                   if(food_over > 0f || water_over > 0f)
                    {
-                       var T_Percent = 0f;
+                       var growth_percent = 0f;
 
-                       if(FvalueP > WvalueP){
-                            T_Percent = FvalueP;
+                       if(food_over > water_over){
+                            growth_percent = food_over;
                        }else{
-                            T_Percent = WvalueP;
+                            growth_percent = water_over;
                        }
 
                        if(food >= 200f || water >= 200f)
@@ -398,7 +398,7 @@ public class Baby : MonoBehaviour
                              Debug.Log("NO HEAD");
                              baby_head.sprite = null;
                        }
-                      baby_head_obj.transform.localScale = new Vector3(heightd + (width_decrease*T_Percent),heightp + (height_decrease*T_Percent),1f);
+                      baby_head_obj.transform.localScale = new Vector3(base_width + (width_step*growth_percent),base_height + (height_step*growth_percent),1f);
                    }
            }else
            {
