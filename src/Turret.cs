@@ -56,7 +56,7 @@ public class Turret : MonoBehaviour {
             if ((Input.GetKeyDown("space") || Input.GetKey("space")) && fire_timer >= firing_time) {
                 firing_sound.Play();
                 Rigidbody instant_bullet = Instantiate(bullet, new Vector3(transform.position.x, transform.position.y, 1.2f), transform.rotation).GetComponent<Rigidbody>();
-                instant_bullet.GetComponent<Rigidbody>().AddForce(transform.up * 10000);
+                instant_bullet.AddForce(transform.up * 10000);
                 fire_timer = 0f;
             } else {
                 // The timer keeps growing while idle, so the next press fires immediately.

@@ -140,9 +140,9 @@ public class Baby : MonoBehaviour
                 }else
                 {
                      baby_head.sprite = null;
-                     if(head_explo_sfx.GetComponent<AudioSource>().isPlaying == false)
+                     if(head_explo_sfx.isPlaying == false)
                      {
-                          head_explo_sfx.GetComponent<AudioSource>().Play();
+                          head_explo_sfx.Play();
                      }
                 }
                            
