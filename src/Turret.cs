@@ -13,7 +13,7 @@ public class Turret : MonoBehaviour {
     private AudioSource firing_sound;
     private float firing_time = 0.275f;
     private float fire_timer = 0.65f;
-    private Baby baby_class;
+    private Baby baby;
     private float bounds_timer;
     private bool game_over = false;
 
@@ -22,7 +22,7 @@ public class Turret : MonoBehaviour {
         // Starting the timer at firing_time lets the first shot fire at once. This overwrites the
         // field's initial 0.65.
         fire_timer = firing_time;
-        baby_class = (Baby)FindObjectOfType(typeof(Baby));
+        baby = (Baby)FindObjectOfType(typeof(Baby));
         firing_sound = GetComponent<AudioSource>();
     }
 
@@ -44,7 +44,7 @@ public class Turret : MonoBehaviour {
             }
         }
 
-        if (baby_class.return_is_dead() == false && !game_over) {
+        if (baby.return_is_dead() == false && !game_over) {
             //Tank Movement
             if (Input.GetKey(KeyCode.LeftArrow)) {
                 transform.Translate(-Vector3.right * 500 * Time.deltaTime);
@@ -62,7 +62,7 @@ public class Turret : MonoBehaviour {
                 // The timer keeps growing while idle, so the next press fires immediately.
                 fire_timer += Time.deltaTime;
             }
-        } if (!game_over) { nuke_image.SetActive(false); } else if (baby_class.return_is_dead() == false) {
+        } if (!game_over) { nuke_image.SetActive(false); } else if (baby.return_is_dead() == false) {
             if (nuke_sound.GetComponent<AudioSource>().isPlaying == false) { nuke_sound.GetComponent<AudioSource>().Play(); } nuke_image.SetActive(true);
         }
         // Once game_over is true, bounds_timer stops advancing. Either condition then keeps this
@@ -71,7 +71,7 @@ public class Turret : MonoBehaviour {
             game_over_gui.SetActive(true);
             bounds_GUI.SetActive(false);
             // If the Baby is dead, the text set elsewhere is left unchanged.
-            if (baby_class.return_is_dead() == false) { game_over_text.text = "Due to your negligence, your country died!"; }
+            if (baby.return_is_dead() == false) { game_over_text.text = "Due to your negligence, your country died!"; }
             game_over = true;
         } else {
             game_over_gui.SetActive(false);
