@@ -38,8 +38,7 @@ public class Turret : MonoBehaviour {
                 bounds_timer += Time.deltaTime;
                 // This is the remaining time as an unrounded float. For example, after 3.5 seconds
                 // outside it shows 6.5.
-                float temp_var = 10 - bounds_timer;
-                bounds_text.text = "You are outside the mission area. You will fail your mission if you do not return in " + temp_var.ToString() + " seconds.";
+                bounds_text.text = "You are outside the mission area. You will fail your mission if you do not return in " + (10 - bounds_timer).ToString() + " seconds.";
                 bounds_GUI.SetActive(true);
             }
         }

@@ -29,9 +29,7 @@ public class SpyPlane : MonoBehaviour
                 Destroy(gameObject);
           }  
 
-     var renderer = GetComponent<Renderer>();
-
-         if(renderer.isVisible)
+         if(GetComponent<Renderer>().isVisible)
          {
               if(!has_dropped)
               {
