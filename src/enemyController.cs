@@ -13,7 +13,7 @@ public class EnemyController : MonoBehaviour
     float current_timer;
     float spawn_decrease_timer;
 
-    int random_num;
+    int enemy_type;
     float max_spawn_time = 4.5f;
     void Awake()
     {
@@ -29,7 +29,7 @@ public class EnemyController : MonoBehaviour
         if(spawn_timer == 0f)
         {
             spawn_timer = Random.Range(0.85f,max_spawn_time);
-            random_num = Random.Range(0,3);
+            enemy_type = Random.Range(0,3);
         }
 
         spawn_decrease_timer += Time.deltaTime;
@@ -47,7 +47,7 @@ public class EnemyController : MonoBehaviour
         // schedule a new spawn.
         if((current_timer > spawn_timer) &&  baby_main.return_is_dead() == false && turret_main.return_game_over() == false)
         {
-            switch(random_num)
+            switch(enemy_type)
             {
                 case 0:
                       Instantiate(bomb,new Vector3(transform.position.x,750f,transform.position.z),transform.rotation);
