@@ -44,15 +44,15 @@ public class Bomb : MonoBehaviour
     /// A bullet hit scores 30 points, plays the explosion and destroys both objects. Touching the
     /// player ends the game.
     /// </summary>
-    private void OnTriggerEnter(Collider bullet)
+    private void OnTriggerEnter(Collider other)
     {
-         if(bullet.tag == "Bullet")
+         if(other.tag == "Bullet")
          {
                game_manager.changeScore(30);
                game_manager.PlayOnDestroy(game_manager.missile_death);
-               Destroy(bullet.gameObject);
+               Destroy(other.gameObject);
                Destroy(gameObject);
-         }else if(bullet.tag == "Player")
+         }else if(other.tag == "Player")
          {
                turret.set_game_over(true);
                Destroy(gameObject);

@@ -31,19 +31,19 @@ public class Paratrooper : MonoBehaviour
     }
 
 
-    private void OnTriggerEnter(Collider bullet)
+    private void OnTriggerEnter(Collider other)
     {
-         if(bullet.tag == "Bullet")
+         if(other.tag == "Bullet")
          {
                game_manager.changeScore(15);
                game_manager.PlayOnDestroy(game_manager.paratrooper_death);
-               Destroy(bullet.gameObject);
+               Destroy(other.gameObject);
                Destroy(gameObject);
          }
 
          // This is a separate check from the bullet case. Touching the player ends the game, but
          // the paratrooper itself stays.
-         if(bullet.tag == "Player")
+         if(other.tag == "Player")
          {
                turret.set_game_over(true);
          }

@@ -39,14 +39,14 @@ public class Propaganda : MonoBehaviour
     /// <summary>
     /// Shooting it scores 10 points. Touching the player removes it with no points.
     /// </summary>
-    private void OnTriggerEnter(Collider bullet)
+    private void OnTriggerEnter(Collider other)
     {
-         if(bullet.tag == "Bullet")
+         if(other.tag == "Bullet")
          {
                game_manager.changeScore(10);
-               Destroy(bullet.gameObject);
+               Destroy(other.gameObject);
                Destroy(gameObject);
-         }else if(bullet.tag == "Player")
+         }else if(other.tag == "Player")
          {
                Destroy(gameObject);
          }

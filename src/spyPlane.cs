@@ -53,9 +53,9 @@ public class SpyPlane : MonoBehaviour
     /// <summary>
     /// A bullet destroys the plane without scoring, and the bullet itself is left alive.
     /// </summary>
-    private void OnTriggerEnter(Collider bullet)
+    private void OnTriggerEnter(Collider other)
     {
-         if(bullet.tag == "Bullet")
+         if(other.tag == "Bullet")
          {
                Destroy(gameObject);
          }
