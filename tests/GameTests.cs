@@ -8,9 +8,9 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// One test a job, played with the start's commands on the scene it builds, then the rules that
-/// the jobs rest on. The seed fixes the waves: with 10 a spy plane comes first and nothing ends
-/// the game for 19 s.
+/// One test for each thing the game does, played with the start's commands on the scene it builds,
+/// then the rules that these rest on. The seed fixes the waves: with 10 a spy plane comes first and
+/// nothing ends the game for 19 s.
 /// </summary>
 public class GameTests
 {
